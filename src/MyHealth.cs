@@ -13,7 +13,13 @@ public class MyHealth : MonoBehaviour {
 		InvokeRepeating("CheckDistance", 2.0f, 2.0f);
 	}
 
+	/// <summary>
+	/// The car is released to the pool once mainCar is more than 120 units past it, as buildings are.
+	/// </summary>
 	private void CheckDistance() {
+		if (transform.position.z + 120f < mainCar.transform.position.z) {
+			gameObject.SetActive(false);
+		}
 	}
 
 	void OnDisable() {

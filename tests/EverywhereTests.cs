@@ -1,0 +1,81 @@
+using System.Reflection;
+using ProgressBar;
+using ProgressBar.Utils;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class EverywhereTests : GameTest {
+	[Fact]
+	public void ParticlesPutOutAFire() {
+		ParticleSystem hose = null, flames = null, smoke = null;
+		BoxCollider fire = null, wall = null;
+		Build(() => {
+			hose = Add<ParticleSystem>("Hose");
+			hose.gameObject.AddComponent<ParticleCollision>();
+			fire = Add<BoxCollider>("Fire");
+			fire.gameObject.AddComponent<ExtinguishableFire>();
+			flames = fire.gameObject.AddComponent<ParticleSystem>();
+			smoke = Add<ParticleSystem>("Smoke");
+			smoke.transform.parent = fire.transform;
+			wall = Add<BoxCollider>("Wall");
+		});
+		Engine.Step();
+		hose.Collide(fire.gameObject, wall, fire);
+		Assert.False(flames.isPlaying);
+		Assert.False(smoke.isPlaying);
+	}
+
+	[Fact]
+	public void PlayerTakesAPowerUp() {
+		CustomizablePowerUp data = null;
+		GameObject player = null;
+		Build(() => {
+			data = Add<CustomizablePowerUp>("PowerUp");
+			BoxCollider trigger = Add<BoxCollider>("Trigger");
+			trigger.isTrigger = true;
+			trigger.transform.parent = data.transform;
+			trigger.gameObject.AddComponent<TakeablePowerUp>();
+			player = Add<BoxCollider>("Player", new Vector3(0f, 0f, 5f)).gameObject;
+		});
+		Engine.Step();
+		Assert.True(data);
+		player.tag = "Player";
+		player.transform.position = Vector3.zero;
+		Engine.Step();
+		Assert.False(data);
+		Assert.Equal(new[] { data }, Object.FindObjectOfType<PowerUpManager>().powerUps);
+	}
+
+	[Fact]
+	public void RadialBarEasesToItsClampedValueAndCompletesOnce() {
+		ProgressRadialBehaviour bar = null;
+		Text label = null;
+		int completed = 0;
+		Build(() => {
+			bar = Add<ProgressRadialBehaviour>("Bar");
+			label = Add<Text>("Label");
+			Set(bar, "m_AttachedText", label);
+			bar.ProgressSpeed = 1f;
+			bar.TriggerOnComplete = true;
+		});
+		((OnCompleteEvent)typeof(ProgressRadialBehaviour).GetField("OnCompleteMethods", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar)).AddListener(() => completed++);
+		Engine.Step();
+		bar.Value = 150f;
+		Assert.Equal(100f, bar.Value);
+		Engine.Run(0.5f);
+		Assert.Equal("50 %", label.text);
+		Assert.Equal(0, completed);
+		Engine.Run(1f);
+		Assert.Equal(1f, bar.GetComponent<Image>().fillAmount);
+		Assert.Equal("100 %", label.text);
+		Assert.Equal(1, completed);
+		((IDecrementable)bar).DecrementValue(130f);
+		((IIncrementable)bar).IncrementValue(30f);
+		Engine.Run(1f);
+		Assert.Equal("30 %", label.text);
+		Assert.Equal(1, completed);
+		bar.Value = -5f;
+		Assert.Equal(0f, bar.Value);
+	}
+}
