@@ -37,15 +37,14 @@ public class CheckBikeOnLoop : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Only isBikeTouching and isBikeOnRamp are cleared on leaving. Follow tilt is set to true
-	/// again.
+	/// Leaving the ramp clears all three flags.
 	/// </summary>
 	public void OnCollisionExit(Collision collision){
 		if (collision.gameObject.tag == "TransparentBox") {
 			print("Bike OFF Ramp");
 			isBikeTouching = false;
 			mainBikeHorizontal.isBikeOnRamp = false;
-			autoCam.m_FollowTilt = true;
+			autoCam.m_FollowTilt = false;
 		}
 	}
 }

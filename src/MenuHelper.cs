@@ -286,45 +286,21 @@ public class MenuHelper : MonoBehaviour {
             return;
         }
 
-        // A charge is only made when the current level is above the highest level already recorded
-        // under "braketorqueValue". Otherwise the code skips straight to re-applying the value for
-        // the current level.
+        // A charge is only made, and the level recorded under "braketorqueValue" as paid, when the
+        // current level is above the highest level paid before. A level paid before (and lowered
+        // since) rises again without a charge.
         if ((int)obj.value > PlayerPrefs.GetInt("braketorqueValue", 0))
         {
-            PlayerPrefs.SetInt("braketorqueValue", (int)obj.value);
             // Cost is the current level times 999. Example: going from level 5 to level 6 costs
             // 4995, and the purchase needs dollar >= 4995.
             if (temp * 999 <= dollar){
+                PlayerPrefs.SetInt("braketorqueValue", (int)obj.value);
                 // The new balance is written first and then re-read, so the cached field and the
                 // display both come from the stored string.
                 PlayerPrefs.SetString("Dollar", (dollar - temp * 999) + "");
 
                 dollar = long.Parse(PlayerPrefs.GetString("Dollar", "0"));
                 dollarCount.text = PlayerPrefs.GetString("Dollar", "0");
-
-                // temp now holds the new level. The table below keys off it, and so does the next
-                // price.
-                temp += 1;
-                textChange.text = "Level" + temp + "/10";
-
-                if (temp == 10){
-                    costChange.text = string.Empty;
-                }else {
-                    costChange.text = "$ " + temp * 999 + "";
-                }
-
-                // The sliders still hold the pre-purchase level at this point, because obj.value
-                // is only set in the table below. These ratings are recomputed whenever another
-                // upgrade changes.
-                upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
-                PlayerPrefs.SetInt("Upgrade", upgradePercent);
-                upgradeLevel.text = "Upgrade " + upgradePercent + "%";
-
-                float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
-                PlayerPrefs.SetFloat("Accel", accel);
-                float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
-                PlayerPrefs.SetFloat("SlipControl", slipControlVal);
-                
             }else{
                 // Not enough money. The error box is shown, and the stored value and the slider
                 // stay as they were.
@@ -332,6 +308,28 @@ public class MenuHelper : MonoBehaviour {
                 return;
             }
         }
+
+        // temp now holds the new level. The table below keys off it, and so does the next
+        // price.
+        temp += 1;
+        obj.value = temp;
+        textChange.text = "Level" + temp + "/10";
+
+        if (temp == 10){
+            costChange.text = string.Empty;
+        }else {
+            costChange.text = "$ " + temp * 999 + "";
+        }
+
+        // The slider already holds the new level, so the ratings below count it.
+        upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
+        PlayerPrefs.SetInt("Upgrade", upgradePercent);
+        upgradeLevel.text = "Upgrade " + upgradePercent + "%";
+
+        float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
+        PlayerPrefs.SetFloat("Accel", accel);
+        float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
+        PlayerPrefs.SetFloat("SlipControl", slipControlVal);
 
         // Level-to-value table for brake torque. It must stay identical to the reverse lookup in
         // Start, or a saved value will not map back to its level. Level 10 jumps to 30000,
@@ -397,6 +395,7 @@ public class MenuHelper : MonoBehaviour {
 
         if (temp > 1) {
             temp -= 1;
+            obj.value = temp;
             textChange.text = "Level" + temp + "/10";
 			if (temp == 10) {
                 costChange.text = string.Empty;
@@ -416,10 +415,6 @@ public class MenuHelper : MonoBehaviour {
         else {
             return;
         }
-
-        // The slider is set after the ratings above were computed, so those ratings use the level
-        // from before the decrease.
-        obj.value = temp;
 
 
         // Same table as in onSteerHelperUpdate: steps of 0.025 from 0.3 at level 1 to 0.525 at
@@ -478,37 +473,38 @@ public class MenuHelper : MonoBehaviour {
         }
 
         if ((int)obj.value > PlayerPrefs.GetInt("steerHelperValue", 0)){
-            PlayerPrefs.SetInt("steerHelperValue", (int)obj.value);
             if (temp * 999 <= dollar){
+                PlayerPrefs.SetInt("steerHelperValue", (int)obj.value);
                 PlayerPrefs.SetString("Dollar", (dollar - temp * 999) + "");
 
                 dollar = long.Parse(PlayerPrefs.GetString("Dollar", "0"));
 
                 dollarCount.text = PlayerPrefs.GetString("Dollar", "0");
-
-                temp += 1;
-                textChange.text = "Level" + temp + "/10";
-
-                if (temp == 10){
-                    costChange.text = string.Empty;
-                } else {
-                    costChange.text = "$ " + temp * 999 + "";
-                }
-
-                upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
-                PlayerPrefs.SetInt("Upgrade", upgradePercent);
-                upgradeLevel.text = "Upgrade " + upgradePercent + "%";
-
-                float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
-                PlayerPrefs.SetFloat("Accel", accel);
-                float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
-                PlayerPrefs.SetFloat("SlipControl", slipControlVal);
             }else{
                 
                 errorBox.SetActive(true);
                 return;
             }
         }
+
+        temp += 1;
+        obj.value = temp;
+        textChange.text = "Level" + temp + "/10";
+
+        if (temp == 10){
+            costChange.text = string.Empty;
+        } else {
+            costChange.text = "$ " + temp * 999 + "";
+        }
+
+        upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
+        PlayerPrefs.SetInt("Upgrade", upgradePercent);
+        upgradeLevel.text = "Upgrade " + upgradePercent + "%";
+
+        float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
+        PlayerPrefs.SetFloat("Accel", accel);
+        float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
+        PlayerPrefs.SetFloat("SlipControl", slipControlVal);
 
         // Steer-helper table. It must match the reverse lookup in Start and the downgrade table.
         if (temp == 1){
@@ -560,35 +556,36 @@ public class MenuHelper : MonoBehaviour {
 
 
         if ((int)obj.value > PlayerPrefs.GetInt("fullTorqueOverAllWheelsValue", 0)){
-            PlayerPrefs.SetInt("fullTorqueOverAllWheelsValue", (int)obj.value);
             if (temp * 999 <= dollar){
+                PlayerPrefs.SetInt("fullTorqueOverAllWheelsValue", (int)obj.value);
                 PlayerPrefs.SetString("Dollar", (dollar - temp * 999) + "");
 
                 dollar = long.Parse(PlayerPrefs.GetString("Dollar", "0"));
 
                 dollarCount.text = PlayerPrefs.GetString("Dollar", "0");
-
-                temp += 1;
-                textChange.text = "Level" + temp + "/10";
-
-                if (temp == 10){
-                    costChange.text = string.Empty;
-                } else {
-                    costChange.text = "$ " + temp * 999 + "";
-                }
-                upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
-                PlayerPrefs.SetInt("Upgrade", upgradePercent);
-                upgradeLevel.text = "Upgrade " + upgradePercent + "%";
-
-                float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
-                PlayerPrefs.SetFloat("Accel", accel);
-                float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
-                PlayerPrefs.SetFloat("SlipControl", slipControlVal);
             }else{
                 errorBox.SetActive(true);
                 return;
             }
         }
+
+        temp += 1;
+        obj.value = temp;
+        textChange.text = "Level" + temp + "/10";
+
+        if (temp == 10){
+            costChange.text = string.Empty;
+        } else {
+            costChange.text = "$ " + temp * 999 + "";
+        }
+        upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
+        PlayerPrefs.SetInt("Upgrade", upgradePercent);
+        upgradeLevel.text = "Upgrade " + upgradePercent + "%";
+
+        float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
+        PlayerPrefs.SetFloat("Accel", accel);
+        float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
+        PlayerPrefs.SetFloat("SlipControl", slipControlVal);
 
         // Torque table, 2500 at level 1 up to 5000 at level 10, with uneven steps. It must match
         // the lookup in Start.
@@ -637,8 +634,8 @@ public class MenuHelper : MonoBehaviour {
     }
 
     /// <summary>
-    /// Lowers the slip level. Unlike the steer-helper downgrade, the slider is updated before the
-    /// ratings are recomputed, so they reflect the new level.
+    /// Lowers the slip level. The slider is updated before the ratings are recomputed, so they
+    /// reflect the new level.
     /// </summary>
     public void onSlipDowngrade(Slider obj, Text textChange, Text costChange) {
         int temp = (int)obj.value;
@@ -710,35 +707,36 @@ public class MenuHelper : MonoBehaviour {
         }
 
         if ((int)obj.value > PlayerPrefs.GetInt("sliplimitValue", 0)){
-            PlayerPrefs.SetInt("sliplimitValue", (int)obj.value);
             if (temp * 999 <= dollar){
+                PlayerPrefs.SetInt("sliplimitValue", (int)obj.value);
                 PlayerPrefs.SetString("Dollar", (dollar - temp * 999) + "");
 
                 dollar = long.Parse(PlayerPrefs.GetString("Dollar", "0"));
 
                 dollarCount.text = PlayerPrefs.GetString("Dollar", "0");
-
-                temp += 1;
-                textChange.text = "Level" + temp + "/10";
-
-                if (temp == 10){
-                    costChange.text = string.Empty;
-                } else {
-                    costChange.text = "$ " + temp * 999 + "";
-                }
-                upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
-                PlayerPrefs.SetInt("Upgrade", upgradePercent);
-                upgradeLevel.text = "Upgrade " + upgradePercent + "%";
-
-                float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
-                PlayerPrefs.SetFloat("Accel", accel);
-                float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
-                PlayerPrefs.SetFloat("SlipControl", slipControlVal);
             }else{
                 errorBox.SetActive(true);
                 return;
             }
         }
+
+        temp += 1;
+        obj.value = temp;
+        textChange.text = "Level" + temp + "/10";
+
+        if (temp == 10){
+            costChange.text = string.Empty;
+        } else {
+            costChange.text = "$ " + temp * 999 + "";
+        }
+        upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
+        PlayerPrefs.SetInt("Upgrade", upgradePercent);
+        upgradeLevel.text = "Upgrade " + upgradePercent + "%";
+
+        float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
+        PlayerPrefs.SetFloat("Accel", accel);
+        float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
+        PlayerPrefs.SetFloat("SlipControl", slipControlVal);
 
         // Slip table. It must match the lookup in Start and the downgrade table.
         if (temp == 1){
@@ -790,36 +788,37 @@ public class MenuHelper : MonoBehaviour {
 
         if ((int)obj.value > PlayerPrefs.GetInt("downforceValue", 0)){
 
-            PlayerPrefs.SetInt("downforceValue", (int)obj.value);
             if (temp * 999 <= dollar){
+                PlayerPrefs.SetInt("downforceValue", (int)obj.value);
                 PlayerPrefs.SetString("Dollar", (dollar - temp * 999) + "");
 
                 dollar = long.Parse(PlayerPrefs.GetString("Dollar", "0"));
 
                 dollarCount.text = PlayerPrefs.GetString("Dollar", "0");
-
-                temp += 1;
-                textChange.text = "Level" + temp + "/10";
-
-                if (temp == 10){
-                    costChange.text = string.Empty;
-                } else {
-                    costChange.text = "$ " + temp * 999 + "";
-                }
-
-                upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
-                PlayerPrefs.SetInt("Upgrade", upgradePercent);
-                upgradeLevel.text = "Upgrade " + upgradePercent + "%";
-
-                float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
-                PlayerPrefs.SetFloat("Accel", accel);
-                float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
-                PlayerPrefs.SetFloat("SlipControl", slipControlVal);
             }else{
                 errorBox.SetActive(true);
                 return;
             }
         }
+
+        temp += 1;
+        obj.value = temp;
+        textChange.text = "Level" + temp + "/10";
+
+        if (temp == 10){
+            costChange.text = string.Empty;
+        } else {
+            costChange.text = "$ " + temp * 999 + "";
+        }
+
+        upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
+        PlayerPrefs.SetInt("Upgrade", upgradePercent);
+        upgradeLevel.text = "Upgrade " + upgradePercent + "%";
+
+        float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
+        PlayerPrefs.SetFloat("Accel", accel);
+        float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
+        PlayerPrefs.SetFloat("SlipControl", slipControlVal);
 
         // Downforce table, 200 at level 1 to 700 at level 10. It must match the lookup in Start.
         if (temp == 1){
@@ -873,40 +872,40 @@ public class MenuHelper : MonoBehaviour {
         if ((int)obj.value > PlayerPrefs.GetInt("maxSteerAngleValue", 0))
         {
 
-            PlayerPrefs.SetInt("maxSteerAngleValue", (int)obj.value);
             if (temp * 999 <= dollar)
             {
+                PlayerPrefs.SetInt("maxSteerAngleValue", (int)obj.value);
                 PlayerPrefs.SetString("Dollar", (dollar - temp * 999) + "");
 
                 dollar = long.Parse(PlayerPrefs.GetString("Dollar", "0"));
 
                 dollarCount.text = PlayerPrefs.GetString("Dollar", "0");
-
-                temp += 1;
-                textChange.text = "Level" + temp + "/10";
-
-                if (temp == 10)
-                {
-                    costChange.text = string.Empty;
-                }
-                else
-                {
-                    costChange.text = "$ " + temp * 999 + "";
-                }
-                upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
-                PlayerPrefs.SetInt("Upgrade", upgradePercent);
-                upgradeLevel.text = "Upgrade " + upgradePercent + "%";
-
-                float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
-                PlayerPrefs.SetFloat("Accel", accel);
-                float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
-                PlayerPrefs.SetFloat("SlipControl", slipControlVal);
-
             }else{
                 errorBox.SetActive(true);
                 return;
             }
         }
+
+        temp += 1;
+        obj.value = temp;
+        textChange.text = "Level" + temp + "/10";
+
+        if (temp == 10)
+        {
+            costChange.text = string.Empty;
+        }
+        else
+        {
+            costChange.text = "$ " + temp * 999 + "";
+        }
+        upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
+        PlayerPrefs.SetInt("Upgrade", upgradePercent);
+        upgradeLevel.text = "Upgrade " + upgradePercent + "%";
+
+        float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
+        PlayerPrefs.SetFloat("Accel", accel);
+        float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
+        PlayerPrefs.SetFloat("SlipControl", slipControlVal);
         // Steer angle rises 5 degrees per level, from 25 at level 1 to 70 at level 10. Example:
         // level 4 gives 25 + 3 * 5 = 40.
         if (temp == 1){
@@ -958,35 +957,36 @@ public class MenuHelper : MonoBehaviour {
 
 
         if ((int)obj.value > PlayerPrefs.GetInt("tractionControlValue", 0)){
-            PlayerPrefs.SetInt("tractionControlValue", (int)obj.value);
             if (temp * 999 <= dollar){
+                PlayerPrefs.SetInt("tractionControlValue", (int)obj.value);
                 PlayerPrefs.SetString("Dollar", (dollar - temp * 999) + "");
 
                 dollar = long.Parse(PlayerPrefs.GetString("Dollar", "0"));
 
                 dollarCount.text = PlayerPrefs.GetString("Dollar", "0");
-
-                temp += 1;
-                textChange.text = "Level" + temp + "/10";
-
-                if (temp == 10){
-                    costChange.text = string.Empty;
-                } else {
-                    costChange.text = "$ " + temp * 999 + "";
-                }
-                upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
-                PlayerPrefs.SetInt("Upgrade", upgradePercent);
-                upgradeLevel.text = "Upgrade " + upgradePercent + "%";
-
-                float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
-                PlayerPrefs.SetFloat("Accel", accel);
-                float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
-                PlayerPrefs.SetFloat("SlipControl", slipControlVal);
             }else{
                 errorBox.SetActive(true);
                 return;
             }
         }
+
+        temp += 1;
+        obj.value = temp;
+        textChange.text = "Level" + temp + "/10";
+
+        if (temp == 10){
+            costChange.text = string.Empty;
+        } else {
+            costChange.text = "$ " + temp * 999 + "";
+        }
+        upgradePercent = (int)((brakeTorqueControl.value + torque.value + steering.value + traction.value + weightDownForce.value + slipControl.value + steeringHelper.value) * 100f / 70f);
+        PlayerPrefs.SetInt("Upgrade", upgradePercent);
+        upgradeLevel.text = "Upgrade " + upgradePercent + "%";
+
+        float accel = (torque.value + brakeTorqueControl.value + traction.value) / 30f;
+        PlayerPrefs.SetFloat("Accel", accel);
+        float slipControlVal = (weightDownForce.value + slipControl.value + steeringHelper.value + steering.value) / 40f;
+        PlayerPrefs.SetFloat("SlipControl", slipControlVal);
 
         // Traction table. Level 1 is 0, level 9 is 0.8 and level 10 is 1. It must match the lookup
         // in Start.

@@ -10,7 +10,7 @@ public class PowerUpRotation : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if (reverse) {
-			transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * rotationSpeed);
+			transform.Rotate(new Vector3(0, 0, -1) * Time.deltaTime * rotationSpeed);
 		} else {
 			transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * rotationSpeed);
 		}

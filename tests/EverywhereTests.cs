@@ -48,6 +48,20 @@ public class EverywhereTests : GameTest {
 	}
 
 	[Fact]
+	public void ReversedPowerUpTurnsTheOtherWay() {
+		PowerUpRotation turn = null, back = null;
+		Build(() => {
+			turn = Add<PowerUpRotation>("Turn");
+			back = Add<PowerUpRotation>("Back");
+			turn.rotationSpeed = back.rotationSpeed = 90f;
+			back.reverse = true;
+		});
+		Engine.Run(0.5f);
+		Assert.Equal(45f, turn.transform.localEulerAngles.z, 2);
+		Assert.Equal(315f, back.transform.localEulerAngles.z, 2);
+	}
+
+	[Fact]
 	public void RadialBarEasesToItsClampedValueAndCompletesOnce() {
 		ProgressRadialBehaviour bar = null;
 		Text label = null;

@@ -5,10 +5,8 @@ using Xunit;
 public class LoaderTests : GameTest {
 	[Fact]
 	public void StartOpensTheMainMenu() {
-		SceneManager.Register(0, "Loader", () => new GameObject("Loader").AddComponent<LoadMenu>());
-		SceneManager.Register(1, "MainMenu", () => new GameObject("Menu"));
-		SceneManager.LoadScene(0);
-		Engine.Step();
+		Open(0);
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+		Assert.NotNull(Find<MenuHelper>());
 	}
 }
