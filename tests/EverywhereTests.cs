@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using ProgressBar;
 using ProgressBar.Utils;
@@ -6,6 +8,66 @@ using UnityEngine.UI;
 using Xunit;
 
 public class EverywhereTests : GameTest {
+	[Fact]
+	public void F9WritesANewScreenshot() {
+		string home = Directory.GetCurrentDirectory(), dir = Directory.CreateTempSubdirectory().FullName;
+		Directory.SetCurrentDirectory(dir);
+		try {
+			File.WriteAllText("screenshot1.png", "kept");
+			Build(() => Add<TakeScreenshot>("Camera"));
+			Input.PressKey(KeyCode.F9);
+			Engine.Step();
+			Engine.Step();
+			Assert.Equal("kept", File.ReadAllText("screenshot1.png"));
+			Assert.Equal(new[] { "screenshot1.png", "screenshot2.png" }, Directory.GetFiles(".").Select(Path.GetFileName).Order());
+		} finally {
+			Directory.SetCurrentDirectory(home);
+			Directory.Delete(dir, true);
+		}
+	}
+
+	[Fact]
+	public void MouseTurnsTheViewWithinItsLimits() {
+		MouseLook look = null;
+		Build(() => {
+			look = Add<MouseLook>("Head");
+			look.gameObject.AddComponent<Rigidbody>();
+		});
+		Input.SetAxis("Mouse X", 1f);
+		Input.SetAxis("Mouse Y", 10f);
+		Engine.Step();
+		Assert.True(look.GetComponent<Rigidbody>().freezeRotation);
+		Assert.Equal(15f, look.transform.localEulerAngles.y, 2);
+		Assert.Equal(300f, look.transform.localEulerAngles.x, 2);
+	}
+
+	[Fact]
+	public void TimedObjectsGoAndParticlesFollowScale() {
+		GameObject glow = null, dollar = null, decal = null;
+		ParticleSystem sparks = null;
+		Build(() => {
+			glow = Add<Deactivate>("Glow").gameObject;
+			GotDollarHit hit = Add<GotDollarHit>("Dollar");
+			hit.mainCar = new GameObject("Bike");
+			hit.mainCar.transform.position = new Vector3(0f, 0f, 100f);
+			dollar = hit.gameObject;
+			decal = Add<DecalDestroyer>("Decal").gameObject;
+			decal.GetComponent<DecalDestroyer>().lifeTime = 2f;
+			sparks = Add<ParticleSystem>("Sparks");
+			sparks.gameObject.AddComponent<ScaleParticles>();
+			sparks.transform.localScale = new Vector3(2f, 2f, 2f);
+		});
+		Engine.Run(0.9f);
+		Assert.True(glow.activeSelf && dollar.activeSelf);
+		Assert.Equal(22.5f, dollar.transform.position.z, 2);
+		Assert.Equal(3.464f, sparks.startSize, 3);
+		Engine.Run(0.2f);
+		Assert.False(glow.activeSelf || dollar.activeSelf);
+		Assert.True(decal);
+		Engine.Run(1f);
+		Assert.False(decal);
+	}
+
 	[Fact]
 	public void ParticlesPutOutAFire() {
 		ParticleSystem hose = null, flames = null, smoke = null;
