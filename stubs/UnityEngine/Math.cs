@@ -28,7 +28,6 @@ namespace UnityEngine {
 			float distance = to.magnitude;
 			return distance <= maxDistanceDelta || distance == 0f ? target : current + to / distance * maxDistanceDelta;
 		}
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion {
@@ -119,14 +118,12 @@ namespace UnityEngine {
 	public static class Random {
 		internal static System.Random generator = new System.Random(1);
 
-		// The upper bound is excluded for ints and included for floats.
+		// The upper bound is excluded.
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 	}
 
 	public static class Time {
 		public static float timeScale = 1f;
 		public static float deltaTime { get { return Engine.FrameSeconds * timeScale; } }
-		public static float time { get { return (float)Engine.time; } }
 	}
 }

@@ -11,9 +11,8 @@ namespace UnityEngine {
 		static int lastId;
 		internal readonly int id = ++lastId;
 		internal bool destroyed;
-		string objectName;
 
-		public virtual string name { get { return objectName; } set { objectName = value; } }
+		public string name { get; set; }
 
 		// Like the engine, a destroyed object counts as null.
 		public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
@@ -24,7 +23,6 @@ namespace UnityEngine {
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return id; }
-		public override string ToString() { return name; }
 
 		public static GameObject Instantiate(GameObject original) {
 			return Engine.Clone(original, original.transform.position, original.transform.rotation);
@@ -92,7 +90,6 @@ namespace UnityEngine {
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
-		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
@@ -167,11 +164,11 @@ namespace UnityEngine {
 		public void Rotate(Vector3 eulers) { localRotation = localTurn * Quaternion.Euler(eulers); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
-		public Vector3 TransformPoint(Vector3 point) {
+		internal Vector3 TransformPoint(Vector3 point) {
 			Vector3 inParent = local + localTurn * Vector3.Scale(localScale, point);
 			return parent == null ? inParent : parent.TransformPoint(inParent);
 		}
-		public Vector3 InverseTransformPoint(Vector3 point) {
+		internal Vector3 InverseTransformPoint(Vector3 point) {
 			Vector3 inParent = parent == null ? point : parent.InverseTransformPoint(point);
 			Vector3 p = Quaternion.Inverse(localTurn) * (inParent - local);
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);

@@ -105,7 +105,6 @@ namespace UnityEngine {
 		public void SetTrigger(string name) { triggers.Add(name); }
 		public void ResetTrigger(string name) { triggers.Remove(name); }
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 		/// <summary>Host side: whether the trigger is set.</summary>
 		public bool HasTrigger(string name) { return triggers.Contains(name); }
 	}
