@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using ProgressBar;
 using ProgressBar.Utils;
 using UnityEngine;
@@ -135,7 +134,7 @@ public class EverywhereTests : GameTest {
 			bar.ProgressSpeed = 1f;
 			bar.TriggerOnComplete = true;
 		});
-		((OnCompleteEvent)typeof(ProgressRadialBehaviour).GetField("OnCompleteMethods", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar)).AddListener(() => completed++);
+		((OnCompleteEvent)Get(bar, "OnCompleteMethods")).AddListener(() => completed++);
 		Engine.Step();
 		bar.Value = 150f;
 		Assert.Equal(100f, bar.Value);

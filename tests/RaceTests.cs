@@ -1,9 +1,7 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
 using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.Vehicles.Car;
