@@ -62,7 +62,7 @@ public class AddNewRoad : MonoBehaviour {
 			// Disabled so one piece spawns its follower only once per activation; OnEnable turns
 			// it back on.
 			this.gameObject.GetComponent<BoxCollider>().enabled = false;
-			GameObject newRoad = new GameObject ();
+			GameObject newRoad = null;
 			// changeWave is consumed here, so only the first piece of a wave uses a "Begin"
 			// variant. Style 1 maps to Begin1, 2 to Begin3 and 0 to Begin2; plain pieces map 0 to
 			// Road2, 2 to Road3 and 1 to Road1.
@@ -140,7 +140,7 @@ public class AddNewRoad : MonoBehaviour {
 					// skipped, not replaced.
 					if(buildingIndex%2==0) {
 						gc.buildings[buildingIndex].transform.position = new Vector3(-40f, gc.buildings[buildingIndex].transform.position.y, transform.position.z+190f+(60*buildingIndex));
-						gc.buildings[buildingIndex].transform.rotation = new Quaternion(0f,0f,0f,0f);
+						gc.buildings[buildingIndex].transform.rotation = Quaternion.identity;
 						gc.buildings[buildingIndex].SetActive(true);
 					}
 					else {
@@ -167,11 +167,11 @@ public class AddNewRoad : MonoBehaviour {
 								// health and child transforms are reset before reuse.
 								gc.carsObj [i].GetComponent <MyHealth>().health = gc.carsObj[i].GetComponent<MyHealth> ().originalHealth;
 								for (int k = 0; k < gc.carsObj [i].transform.childCount; k++) {
-									gc.carsObj [i].transform.GetChild (k).localRotation = new Quaternion (0f, 0f, 0f, 0f);
+									gc.carsObj [i].transform.GetChild (k).localRotation = Quaternion.identity;
 									gc.carsObj [i].transform.GetChild (k).localPosition = new Vector3 (0f, 0f, 0f);
 								}
 								gc.carsObj[i].transform.position = new Vector3 (2.5f, 10.79f, transform.position.z + 190f + (30 * j));
-								gc.carsObj [i].transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+								gc.carsObj [i].transform.rotation = Quaternion.identity;
 								gc.carsObj[i].SetActive(true);
 								break;
 							}
@@ -204,7 +204,7 @@ public class AddNewRoad : MonoBehaviour {
 							if(!gc.carsObj[i].activeInHierarchy) {
 								gc.carsObj [i].GetComponent <MyHealth>().health = gc.carsObj[i].GetComponent<MyHealth> ().originalHealth;
 								for (int k = 0; k < gc.carsObj [i].transform.childCount; k++) {
-									gc.carsObj [i].transform.GetChild (k).localRotation = new Quaternion (0f, 0f, 0f, 0f);
+									gc.carsObj [i].transform.GetChild (k).localRotation = Quaternion.identity;
 									gc.carsObj [i].transform.GetChild (k).localPosition = new Vector3 (0f, 0f, 0f);
 								}
 								gc.carsObj[i].transform.position = new Vector3 (-2.5f, 10.79f, transform.position.z + 190f + (30 * j));
@@ -254,11 +254,11 @@ public class AddNewRoad : MonoBehaviour {
 							if(!gc.carsObj[i].activeInHierarchy) {
 								gc.carsObj [i].GetComponent <MyHealth>().health = gc.carsObj[i].GetComponent<MyHealth> ().originalHealth;
 								for (int k = 0; k < gc.carsObj [i].transform.childCount; k++) {
-									gc.carsObj [i].transform.GetChild (k).localRotation = new Quaternion (0f, 0f, 0f, 0f);
+									gc.carsObj [i].transform.GetChild (k).localRotation = Quaternion.identity;
 									gc.carsObj [i].transform.GetChild (k).localPosition = new Vector3 (0f, 0f, 0f);
 								}
 								gc.carsObj[i].transform.position = new Vector3 (r, 10.79f, transform.position.z + 190f + (30 * j));
-								gc.carsObj [i].transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+								gc.carsObj [i].transform.rotation = Quaternion.identity;
 								gc.carsObj[i].SetActive(true);
 								break;
 							}
@@ -295,7 +295,7 @@ public class AddNewRoad : MonoBehaviour {
 							if(!gc.carsObj[i].activeInHierarchy) {
 								gc.carsObj [i].GetComponent <MyHealth>().health = gc.carsObj[i].GetComponent<MyHealth> ().originalHealth;
 								for (int k = 0; k < gc.carsObj [i].transform.childCount; k++) {
-									gc.carsObj [i].transform.GetChild (k).localRotation = new Quaternion (0f, 0f, 0f, 0f);
+									gc.carsObj [i].transform.GetChild (k).localRotation = Quaternion.identity;
 									gc.carsObj [i].transform.GetChild (k).localPosition = new Vector3 (0f, 0f, 0f);
 								}
 								gc.carsObj[i].transform.position = new Vector3 (r, 10.79f, transform.position.z + 190f + (30 * j));
@@ -340,11 +340,11 @@ public class AddNewRoad : MonoBehaviour {
 							if(!gc.carsObj[i].activeInHierarchy) {
 								gc.carsObj [i].GetComponent <MyHealth>().health = gc.carsObj[i].GetComponent<MyHealth> ().originalHealth;
 								for (int k = 0; k < gc.carsObj [i].transform.childCount; k++) {
-									gc.carsObj [i].transform.GetChild (k).localRotation = new Quaternion (0f, 0f, 0f, 0f);
+									gc.carsObj [i].transform.GetChild (k).localRotation = Quaternion.identity;
 									gc.carsObj [i].transform.GetChild (k).localPosition = new Vector3 (0f, 0f, 0f);
 								}
 								gc.carsObj[i].transform.position = new Vector3 (r, 10.79f, transform.position.z + 190f + (30 * j));
-								gc.carsObj [i].transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+								gc.carsObj [i].transform.rotation = Quaternion.identity;
 								gc.carsObj[i].SetActive(true);
 								break;
 							}
@@ -378,7 +378,7 @@ public class AddNewRoad : MonoBehaviour {
 							if(!gc.carsObj[i].activeInHierarchy) {
 								gc.carsObj [i].GetComponent <MyHealth>().health = gc.carsObj[i].GetComponent<MyHealth> ().originalHealth;
 								for (int k = 0; k < gc.carsObj [i].transform.childCount; k++) {
-									gc.carsObj [i].transform.GetChild (k).localRotation = new Quaternion (0f, 0f, 0f, 0f);
+									gc.carsObj [i].transform.GetChild (k).localRotation = Quaternion.identity;
 									gc.carsObj [i].transform.GetChild (k).localPosition = new Vector3 (0f, 0f, 0f);
 								}
 								gc.carsObj[i].transform.position = new Vector3 (r, 10.79f, transform.position.z + 190f + (30 * j));

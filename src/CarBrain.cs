@@ -20,7 +20,7 @@ public class CarBrain : MonoBehaviour {
 				if(transform.parent.gameObject.activeInHierarchy) {
 					transform.position = new Vector3 (0f, 10.2f, 0f);
 					transform.localPosition = new Vector3 (0f, 0f, 0f);
-					transform.localRotation = new Quaternion (0f, 0f, 0f, 0f);
+					transform.localRotation = Quaternion.identity;
 				}
 				GetComponent<Rigidbody>().isKinematic = true;
 				GetComponent<Rigidbody>().isKinematic = false;

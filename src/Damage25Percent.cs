@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shell that takes damage from the MyHealth on the hit car's parent. It switches itself off 2
-/// seconds after being enabled.
+/// seconds after being enabled, or once the car it wrecked is removed.
 /// </summary>
 public class Damage25Percent : MonoBehaviour {
 	public GameObject smallBlast;// Turret5 Hit at both collision point.
@@ -52,9 +52,12 @@ public class Damage25Percent : MonoBehaviour {
 				GameObject fx = Instantiate (bigBlast, col.gameObject.transform.position, col.gameObject.transform.rotation);
 				fx.SetActive (true);
 				Destroy (fx, 1.0f);
-				// The shell stays active for the coroutine. A 0.5 second delay finishes before the
-				// 2 second self-deactivation stops it.
-				StartCoroutine (destroyCar (col.gameObject, 0.5f));
+				// Only the hit that took the car to 0 wrecks it, so later shells don't count it again.
+				// The self-deactivation is cancelled so the shell stays active for the coroutine.
+				if (col.gameObject.transform.parent.gameObject.GetComponent<MyHealth> ().health + damage > 0) {
+					CancelInvoke ();
+					StartCoroutine (destroyCar (col.gameObject, 0.5f));
+				}
 			}
 		} else if (!isTurret5) {
 			GetComponent<Rigidbody> ().isKinematic = true;
@@ -75,7 +78,7 @@ public class Damage25Percent : MonoBehaviour {
 		car.transform.parent.gameObject.GetComponent<MyHealth> ().health = 
 			car.transform.parent.gameObject.GetComponent<MyHealth> ().originalHealth;
 		car.transform.localPosition = new Vector3(0.0f,0.0f,0.0f);
-		car.transform.rotation = new Quaternion(0.0f,0.0f,0.0f,0.0f);
+		car.transform.rotation = Quaternion.identity;
 		car.transform.parent.gameObject.SetActive (false);
 		if (car.transform.parent.gameObject.GetComponent<MyHealth> ().isCop) {
 			gc.copsWrecked++;

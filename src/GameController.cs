@@ -1037,13 +1037,13 @@ public class GameController : MonoBehaviour {
 
 	public void doWheelie(float f){
 
-		// The rev sound plays only on the first call with the axis above zero, then the flag
-		// resets on the next call, so while the axis stays up the sound plays on every other call.
+		// The rev sound plays only on the first call with the axis above zero; the flag resets once
+		// the axis is back at zero, so holding the wheelie plays it once.
 		if (m_Axis.GetValue > 0f && !playOnce) {
 			playOnce = true;
 			bikeAudioSource.clip = bikeWroom;
 			bikeAudioSource.PlayOneShot (bikeWroom);
-		} else {
+		} else if (m_Axis.GetValue <= 0f) {
 			playOnce = false;
 		}
 
@@ -1062,12 +1062,12 @@ public class GameController : MonoBehaviour {
 			mainCar.GetComponent<Rigidbody> ().isKinematic = false;
 			mainCar.transform.position = new Vector3 (2.5f, 12.5f, mainCar.transform.position.z);
 			// This quaternion is all zeros rather than the identity rotation.
-			mainCar.transform.rotation = new Quaternion (0f, 0f, 0f,0f);
+			mainCar.transform.rotation = Quaternion.identity;
 		} else {
 			mainCar.GetComponent<Rigidbody> ().isKinematic = true;
 			mainCar.GetComponent<Rigidbody> ().isKinematic = false;
 			mainCar.transform.position = new Vector3 (mainCar.transform.position.x, mainCar.transform.position.y + 3.5f, mainCar.transform.position.z);
-			mainCar.transform.rotation = new Quaternion (0f, 0f, 0f,0f);
+			mainCar.transform.rotation = Quaternion.identity;
 		}
 	}
 

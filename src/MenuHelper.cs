@@ -142,7 +142,7 @@ public class MenuHelper : MonoBehaviour {
         musicSource.volume = musicVal;
         sfxSource.volume = sfxVal;
 
-        activeTurret[UnityEngine.Random.Range(0, activeTurret.Length-1)].SetActive(true);
+        activeTurret[UnityEngine.Random.Range(0, activeTurret.Length)].SetActive(true);
 
         // The text shows "00000" when no balance exists yet, but the parsed value defaults to "0".
         // long.Parse throws if the stored string is not an integer.

@@ -255,6 +255,23 @@ public class RaceTests : GameTest {
 		Assert.Equal(100, gc.dollars);
 		GameObject dollar = gc.gotDollarsPool.Single(d => d.activeSelf);
 		Assert.True(dollar.transform.position.z < 29f);
+
+		// Two shells enabled 1.6 s before they hit: the car is still removed, counted and paid once.
+		Place(cop, 40f);
+		cop.GetComponent<MyHealth>().health = 25;
+		GameObject[] late = Engine.Objects.Where(o => o.name.EndsWith("(Clone)") && o.GetComponent<Damage25Percent>() && !o.activeSelf).Take(2).ToArray();
+		for (int i = 0; i < 2; i++) {
+			late[i].transform.position = new Vector3(0f, 100f, 40f + 5f * i);
+			late[i].SetActive(true);
+		}
+		Engine.Run(1.6f);
+		for (int i = 0; i < 2; i++) {
+			late[i].transform.position = new Vector3(2.5f, 10.5f, 38.5f + 3f * i);
+		}
+		Engine.Run(0.6f);
+		Assert.False(cop.activeSelf);
+		Assert.Equal(new[] { 0f, 2f }, new[] { gc.carsWrecked, gc.copsWrecked });
+		Assert.Equal(200, gc.dollars);
 	}
 
 	// Crashes into a traffic car at this speed; returns the health it cost.
