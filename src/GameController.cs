@@ -1061,7 +1061,6 @@ public class GameController : MonoBehaviour {
 			mainCar.GetComponent<Rigidbody> ().isKinematic = true;
 			mainCar.GetComponent<Rigidbody> ().isKinematic = false;
 			mainCar.transform.position = new Vector3 (2.5f, 12.5f, mainCar.transform.position.z);
-			// This quaternion is all zeros rather than the identity rotation.
 			mainCar.transform.rotation = Quaternion.identity;
 		} else {
 			mainCar.GetComponent<Rigidbody> ().isKinematic = true;
