@@ -113,7 +113,7 @@ public class BikeSelectionMenu : MonoBehaviour {
 	//buy this bike
 	public void buyBikeNow() {
 		int cost = bikes [currentSelected - 1].GetComponent<BikeAvail> ().cost;
-		long totalDollar = long.Parse (PlayerPrefs.GetString ("Dollar", "0"));;
+		long totalDollar = long.Parse (PlayerPrefs.GetString ("Dollar", "0"));
 		// Equal money is enough to buy; the purchase flag below uses the same cost key BikeAvail
 		// reads.
 		if (totalDollar >= cost) {

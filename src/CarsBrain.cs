@@ -13,6 +13,6 @@ public class CarsBrain : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Forward speed is taken along world -Z, so motion toward -Z reads as positive.
-		speed = -1*rb.velocity.z;
+		speed = -rb.velocity.z;
 	}
 }

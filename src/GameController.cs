@@ -382,19 +382,19 @@ public class GameController : MonoBehaviour {
 			// Each weapon gets pooledBullets shots, made once and reused; if all are in flight,
 			// firing does nothing until one is switched off again.
 			for (int i = 0; i < pooledBullets; i++) {
-				GameObject obj = (GameObject)Instantiate (turret1Bullet1);
+				GameObject obj = Instantiate (turret1Bullet1);
 				obj.SetActive (false);
 
-				GameObject obj2 = (GameObject)Instantiate (turret2Bullet);
+				GameObject obj2 = Instantiate (turret2Bullet);
 				obj2.SetActive (false);
 
-				GameObject obj3 = (GameObject)Instantiate (turret4Bullet);
+				GameObject obj3 = Instantiate (turret4Bullet);
 				obj3.SetActive (false);
 
-				GameObject obj4 = (GameObject)Instantiate (turret5Bullet);
+				GameObject obj4 = Instantiate (turret5Bullet);
 				obj4.SetActive (false);
 
-				GameObject obj5 = (GameObject)Instantiate (turret6Bullet);
+				GameObject obj5 = Instantiate (turret6Bullet);
 				obj5.SetActive (false);
 
 				poolBullet1.Add (obj);
@@ -404,28 +404,28 @@ public class GameController : MonoBehaviour {
 				poolBullet5.Add (obj5);
 			}
 			for (int i = 0; i < dollarPoolCount; i++) {
-				GameObject obj = (GameObject)Instantiate (gotDollar);
+				GameObject obj = Instantiate (gotDollar);
 				obj.SetActive (false);
 
 				gotDollarsPool.Add (obj);
 			}
 			for (int i = 0; i < pooledRoads; i++) {
-				GameObject obj = (GameObject)Instantiate (roadStyle1);
+				GameObject obj = Instantiate (roadStyle1);
 				obj.SetActive (false);
 
-				GameObject obj2 = (GameObject)Instantiate (roadStyle2);
+				GameObject obj2 = Instantiate (roadStyle2);
 				obj2.SetActive (false);
 
-				GameObject obj3 = (GameObject)Instantiate (roadStyleBegin1);
+				GameObject obj3 = Instantiate (roadStyleBegin1);
 				obj3.SetActive (false);
 
-				GameObject obj4 = (GameObject)Instantiate (roadStyleBegin2);
+				GameObject obj4 = Instantiate (roadStyleBegin2);
 				obj4.SetActive (false);
 
-				GameObject obj5 = (GameObject)Instantiate (roadStyle3);
+				GameObject obj5 = Instantiate (roadStyle3);
 				obj5.SetActive (false);
 
-				GameObject obj6 = (GameObject)Instantiate (roadStyleBegin3);
+				GameObject obj6 = Instantiate (roadStyleBegin3);
 				obj6.SetActive (false);
 
 				pooledRoad1.Add (obj);
@@ -483,11 +483,11 @@ public class GameController : MonoBehaviour {
 				if (mainCar.transform.position.y < (0f)) {
 
 					gameOver = true;
-					GameObject explosion = (GameObject)Instantiate (bigBlast, mainCar.transform.position, bigBlast.transform.rotation);
+					GameObject explosion = Instantiate (bigBlast, mainCar.transform.position, bigBlast.transform.rotation);
 					explosion.SetActive (true);
 					Destroy (explosion, 4f);
 
-					GameObject fireObj = (GameObject)Instantiate (fire, mainCar.transform.position, fire.transform.rotation);
+					GameObject fireObj = Instantiate (fire, mainCar.transform.position, fire.transform.rotation);
 					fireObj.SetActive (true);
 					fireObj.transform.parent = mainCar.gameObject.transform;
 					Destroy (fireObj, 15f);
@@ -753,11 +753,11 @@ public class GameController : MonoBehaviour {
 		if (health <= 0f && !gameOver) {
 
 			gameOver = true;
-			GameObject explosion = (GameObject)Instantiate (bigBlast, mainCar.transform.position, bigBlast.transform.rotation);
+			GameObject explosion = Instantiate (bigBlast, mainCar.transform.position, bigBlast.transform.rotation);
 			explosion.SetActive (true);
 			Destroy (explosion, 4f);
 
-			GameObject fireObj = (GameObject)Instantiate (fire, mainCar.transform.position, fire.transform.rotation);
+			GameObject fireObj = Instantiate (fire, mainCar.transform.position, fire.transform.rotation);
 			fireObj.SetActive (true);
 			fireObj.transform.parent = mainCar.gameObject.transform;
 			Destroy (fireObj, 15f);
@@ -1142,7 +1142,7 @@ public class GameController : MonoBehaviour {
 	public void getBonus(){
 		// The bonus is added and saved at once; the buttons are hidden so it can only be taken
 		// once per screen.
-		dollars = dollars + (long)(bonusEarned);
+		dollars = dollars + (long)bonusEarned;
 		dollarsCount.text = string.Empty + dollars;
 
 		PlayerPrefs.SetString("Dollar", string.Empty + dollars);

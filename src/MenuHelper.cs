@@ -111,19 +111,19 @@ public class MenuHelper : MonoBehaviour {
         // sprite, but the slider still receives the raw stored value.
         if(PlayerPrefs.GetInt("Control", 4)==1){
             controls.sprite = control1;
-            controlsViewSlider.value = (float)PlayerPrefs.GetInt("Control", 4);
+            controlsViewSlider.value = PlayerPrefs.GetInt("Control", 4);
         } else if(PlayerPrefs.GetInt("Control", 4) == 2){
             controls.sprite = control2;
-            controlsViewSlider.value = (float)PlayerPrefs.GetInt("Control", 4);
+            controlsViewSlider.value = PlayerPrefs.GetInt("Control", 4);
         } else if (PlayerPrefs.GetInt("Control", 4) == 3)
         {
             controls.sprite = control3;
-            controlsViewSlider.value = (float)PlayerPrefs.GetInt("Control", 4);
+            controlsViewSlider.value = PlayerPrefs.GetInt("Control", 4);
         }
         else
         {
             controls.sprite = control4;
-            controlsViewSlider.value = (float)PlayerPrefs.GetInt("Control", 4);
+            controlsViewSlider.value = PlayerPrefs.GetInt("Control", 4);
         }
         sfxSource.enabled = true;
         // Graphics defaults to quality index 2. Music and SFX volumes default to full (1).
