@@ -538,24 +538,24 @@ public class GameController : MonoBehaviour {
 
 				nosActivated ();
 			}
-			float carKPH = mainCar.GetComponent<Rigidbody> ().velocity.magnitude;
+			float carMPH = mainCar.GetComponent<Rigidbody> ().velocity.magnitude;
 			// Converts the rigidbody speed from metres per second to miles per hour (1 m/s is
-			// about 2.237 mph), so 30 m/s shows as 67; the name says KPH but the value is mph.
-			carKPH *= 2.2369363f;
+			// about 2.237 mph), so 30 m/s shows as 67.
+			carMPH *= 2.2369363f;
 
-			bikeSpeed = carKPH;
+			bikeSpeed = carMPH;
 
-			if (carKPH > 0) {
+			if (carMPH > 0) {
 
 				if (isBiker) {
 
 					// The bike's steer angle narrows as speed rises: 30 at 60 mph or less, then
 					// 20, 18, and 15 from 150 mph.
-					if (carKPH > 60f && carKPH <= 110f) {
+					if (carMPH > 60f && carMPH <= 110f) {
 						cc.m_MaximumSteerAngle = 20f;
-					} else if (carKPH > 110f && carKPH < 150f) {
+					} else if (carMPH > 110f && carMPH < 150f) {
 						cc.m_MaximumSteerAngle = 18f;
-					}else if (carKPH >= 150f) {
+					}else if (carMPH >= 150f) {
 						cc.m_MaximumSteerAngle = 15f;
 					}else {
 						cc.m_MaximumSteerAngle = 30f;
@@ -567,7 +567,7 @@ public class GameController : MonoBehaviour {
 
 						// The reversing pose is used only between 1 and 15 mph while braking or
 						// reversing; at higher speed it is cleared.
-						if (carKPH > 1f && carKPH < 15f) {
+						if (carMPH > 1f && carMPH < 15f) {
 							bikeGuy.SetBool ("Reversing", true);
 							bikeGuy.SetBool ("Biking", false);
 						} else {
@@ -576,7 +576,7 @@ public class GameController : MonoBehaviour {
 
 					} else {
 
-						if (carKPH > 3f) {
+						if (carMPH > 3f) {
 							bikeGuy.SetBool ("Biking", true);
 						} else {
 							bikeGuy.SetBool ("Biking", false);
@@ -586,9 +586,9 @@ public class GameController : MonoBehaviour {
 
 				// The needle turns one degree per mph, starting 15 degrees in; the fill reaches
 				// full at about 237 mph because 0.05 is added.
-				needle.transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, -carKPH - 15f));
-				speedFill.fillAmount = (carKPH / 250f) + 0.05f;
-				speedText.text = string.Empty + (int)carKPH;
+				needle.transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, -carMPH - 15f));
+				speedFill.fillAmount = (carMPH / 250f) + 0.05f;
+				speedText.text = string.Empty + (int)carMPH;
 			}
 
 			healthText.text = string.Empty + health+"%";

@@ -50,14 +50,14 @@ public class MainCarCollide : MonoBehaviour
         // Ignores hits during the cooldown, hits on objects whose name contains
         // Park_Sidewalk_Double, and all hits once the game is over.
         if (allowedToCrashAgain && !col.gameObject.name.Contains("Park_Sidewalk_Double") && !gc.gameOver) {
-            float newMainCarVelocity = mainCar.velocity.magnitude;
+            float mainCarMPH = mainCar.velocity.magnitude;
             // Converts m/s to mph, e.g. 60 m/s is about 134 mph, which lands in the over-125 band
             // and costs 50 health.
-            newMainCarVelocity *= 2.2369363f;
+            mainCarMPH *= 2.2369363f;
 
             // Bands are checked from highest down, so only the first match applies, and 8 mph or
             // less costs nothing.
-            if (newMainCarVelocity > 150f)
+            if (mainCarMPH > 150f)
             {
                 // Any hit that would go below zero sets health to 0 and plays the game-over clip
                 // instead.
@@ -74,7 +74,7 @@ public class MainCarCollide : MonoBehaviour
                     soundEffect.Play();
                 }
             }
-            else if (newMainCarVelocity > 125f)
+            else if (mainCarMPH > 125f)
             {
                 if (gc.health - 50f < 0f)
                 {
@@ -89,7 +89,7 @@ public class MainCarCollide : MonoBehaviour
                     soundEffect.Play();
                 }
             }
-            else if (newMainCarVelocity > 100f)
+            else if (mainCarMPH > 100f)
             {
                 if (gc.health - 25f < 0f)
                 {
@@ -104,7 +104,7 @@ public class MainCarCollide : MonoBehaviour
                     soundEffect.Play();
                 }
             }
-            else if (newMainCarVelocity > 80f)
+            else if (mainCarMPH > 80f)
             {
                 if (gc.health - 20f < 0f)
                 {
@@ -119,7 +119,7 @@ public class MainCarCollide : MonoBehaviour
                     soundEffect.Play();
                 }
             }
-            else if (newMainCarVelocity > 50f)
+            else if (mainCarMPH > 50f)
             {
                 if (gc.health - 12f < 0f)
                 {
@@ -134,7 +134,7 @@ public class MainCarCollide : MonoBehaviour
                     soundEffect.Play();
                 }
             }
-            else if (newMainCarVelocity > 25f)
+            else if (mainCarMPH > 25f)
             {
                 if (gc.health - 8f < 0f)
                 {
@@ -149,7 +149,7 @@ public class MainCarCollide : MonoBehaviour
                     soundEffect.Play();
                 }
             }
-            else if (newMainCarVelocity > 8f)
+            else if (mainCarMPH > 8f)
             {
                 if (gc.health - 4f < 0f)
                 {
@@ -229,7 +229,7 @@ public class MainCarCollide : MonoBehaviour
                     soundEffect.Play();
                 }
             }
-            else if (col.relativeVelocity.magnitude == 0f && newMainCarVelocity > 5f)
+            else if (col.relativeVelocity.magnitude == 0f && mainCarMPH > 5f)
             {
                 // Reached only with exactly zero impact speed and own speed over 5 mph. Impacts
                 // above 0 and up to 5 cost nothing.
