@@ -1101,7 +1101,7 @@ public class GameController : MonoBehaviour {
 
 	public void onWatchVideoDouble(){
 
-		var options = new ShowOptions { resultCallback = HandleShowResult2 };
+		var options = new ShowOptions { resultCallback = HandleShowResultDouble };
 
 		if (Advertisement.IsReady("rewardedVideo")) {
 			Advertisement.Show("rewardedVideo", options);
@@ -1163,7 +1163,7 @@ public class GameController : MonoBehaviour {
 
 		bonusText.text = "$" + bonusEarned;
 	}
-	public void HandleShowResult2(ShowResult result) {
+	public void HandleShowResultDouble(ShowResult result) {
 		switch (result)
 		{
 		case ShowResult.Finished:
